@@ -117,6 +117,63 @@ namespace Hopfield3
 			stable = 0;
 		}
 
+		/// <summary>
+		/// Puts pattern p into the neurons and adds its state pairs to the ratios;
+		/// weight of i, j is the share of learned patterns in which i and j hold the same state
+		/// </summary>
+		public void Learn(int p)
+		{
+			if(p < 0 || p >= patterns.Count)
+				return;
+			int[] pattern = (int[])patterns[p];
+			for(int i = 0;i < dimensionX*dimensionY;i ++)
+				neurons[i] = pattern[i];
+			for(int i = 0;i < dimensionX*dimensionY;i ++)
+				for(int j = 0;j < dimensionX*dimensionY;j ++)
+				{
+					ratios[i,j,pattern[i],pattern[j]] ++;
+					int same = 0;
+					int all = 0;
+					for(int s1 = 0;s1 < max_states;s1 ++)
+						for(int s2 = 0;s2 < max_states;s2 ++)
+						{
+							all += ratios[i,j,s1,s2];
+							if(s1 == s2)
+								same += ratios[i,j,s1,s2];
+						}
+					weights[i,j] = (double)same / all;
+				}
+		}
+
+		/// <summary>
+		/// Neuron n takes the state that the learned pairs with the other neurons count most;
+		/// it keeps its own state unless another counts strictly more
+		/// </summary>
+		public void Simulate(int n)
+		{
+			int best = neurons[n];
+			int bestCount = -1;
+			for(int s = 0;s < states;s ++)
+			{
+				int count = 0;
+				for(int j = 0;j < dimensionX*dimensionY;j ++)
+					if(j != n)
+						count += ratios[n,j,s,neurons[j]];
+				if(count > bestCount || (count == bestCount && s == neurons[n]))
+				{
+					best = s;
+					bestCount = count;
+				}
+			}
+			if(best == neurons[n])
+				stable ++;
+			else
+			{
+				neurons[n] = best;
+				stable = 0;
+			}
+		}
+
 		public HNet(System.ComponentModel.IContainer container)
 		{
 			///
