@@ -120,8 +120,9 @@ namespace Hopfield3 {
 			brushSel1 = new SolidBrush(Color.FromArgb(255, 63, 127));	// pink
 
 			InitBrushes();
-			// Sets up the graphics objects and menus before any network exists.
-			tc_Click(null, null);
+			// Sets up the graphics objects and menus before any network exists, once the form has
+			// its handle: graphics made before it leave the tab pages outside the tab control on Mono.
+			this.Load += new System.EventHandler(this.tc_Click);
 		}
 
 		//InitBrushes
@@ -180,6 +181,8 @@ namespace Hopfield3 {
 			FillPatterns();
 			StatusRefresh();
 			Refresh();
+			// Form.Refresh does not repaint the tab pages on Mono, so the page shown is refreshed too.
+			tc.SelectedTab.Refresh();
 
 			// Clears the last edited cell, so the next drag starts with a fresh click.
 			lx = ly = -1;
@@ -1357,6 +1360,7 @@ namespace Hopfield3 {
 
 			// Restore...
 			hnet.StringToNeurons(status);
+			hnet.RecognizePattern();
 			AllRefresh();
 		}
 
@@ -1371,6 +1375,7 @@ namespace Hopfield3 {
 
 			// Restore...
 			hnet.StringToNeurons(status);
+			hnet.RecognizePattern();
 			AllRefresh();
 		}
 

@@ -104,7 +104,7 @@ namespace Hopfield3 {
 		#region Procedures
 		//ShowCounts
 		private void ShowCounts() {
-			lblTests.Text = "Tests done: " + tests.ToString() + (action ? "" : " (stopped)");
+			lblTests.Text = "Tests done: " + tests.ToString();
 
 			lb.BeginUpdate();
 			lb.Items.Clear();
@@ -121,6 +121,7 @@ namespace Hopfield3 {
 			int[] state = new int[n];							// Next starting state in all mode
 			bool done = false;
 			Random rnd = new Random();
+			int shown = Environment.TickCount;					// Time the counts were last shown
 
 			action = true;
 
@@ -152,8 +153,12 @@ namespace Hopfield3 {
 				counts[hnet.Recognized + 1]++;
 				tests++;
 
-				ShowCounts();
-				Application.DoEvents();
+				// Shows the counts and takes the user's clicks ten times a second
+				if (Environment.TickCount - shown >= 100) {
+					shown = Environment.TickCount;
+					ShowCounts();
+					Application.DoEvents();
+				}
 			}
 
 			action = false;
