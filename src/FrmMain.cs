@@ -177,6 +177,8 @@ namespace Hopfield3 {
 
 		//AllRefresh
 		public void AllRefresh() {
+			// The brushes follow the state count, which the States menu and button change too.
+			InitBrushes();
 			MenuRefresh();
 			FillPatterns();
 			StatusRefresh();
