@@ -1072,9 +1072,9 @@ namespace Hopfield3 {
 
 		//GetFilenameFromPath
 		private string GetFilenameFromPath(string path) {
-			// Takes the text after the last backslash and before the last dot. E.g.
-			// "C:\nets\a.b.hopfield" becomes "a.b".
-			int pos = path.LastIndexOf('\\');
+			// Takes the text after the last backslash or slash and before the last dot. E.g.
+			// "C:\nets\a.b.hopfield" or "/nets/a.b.hopfield" becomes "a.b".
+			int pos = path.LastIndexOfAny(new char[] {'\\', '/'});
 			
 			if (pos >= 0) {
 				path = path.Remove(0, pos + 1);

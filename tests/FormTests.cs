@@ -170,6 +170,15 @@ public class FormTests
 	}
 
 	[Fact]
+	public void TheStatusNamesAFileWithoutItsFolderAndExtension()
+	{
+		FrmMain frm = new FrmMain();
+		Assert.Equal("a.b", Call(frm, "GetFilenameFromPath", "/nets/a.b.hopfield"));
+		Assert.Equal("a.b", Call(frm, "GetFilenameFromPath", "C:\\nets\\a.b.hopfield"));
+		frm.Dispose();
+	}
+
+	[Fact]
 	public void WeightsToggle()
 	{
 		FrmMain frm = Started(2, 2, 2);
