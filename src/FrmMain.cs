@@ -227,8 +227,10 @@ namespace Hopfield3 {
 			mnuSave.Enabled = true;
 			tbSave.Enabled = true;
 
-			// Learn, simulate, edit and state buttons are disabled while an action runs; only Stop
-			// stays active.
+			// Learn, simulate, edit and state buttons, and the Learn and Simulate menu items, are
+			// disabled while an action runs; only Stop stays active.
+			mnuLearn.Enabled = !action;
+			mnuSimulate.Enabled = !action;
 			tbLearn.Enabled = !action;
 			tbSimulate.Enabled = !action;
 			tbStop.Enabled = action;
@@ -848,7 +850,9 @@ namespace Hopfield3 {
 						// (2nd neuron loop)
 						for (int k = 0; k < hnet.DimensionY * hnet.DimensionX; k++) {
 							// j2n connection...
-							g.DrawLine(new Pen(Color.FromArgb(255 - (int)(255.0 * hnet.Weight(j, k)), (int)(255.0 * hnet.Weight(j, k)), 0)), (float)(circleSize * Math.Sin(k * beta) + cx + diameter / 2), (float)(circleSize * Math.Cos(k * beta) + cy + diameter / 2), (float)(circleSize * Math.Sin(j * beta) + cx + diameter / 2), (float)(circleSize * Math.Cos(j * beta) + cy + diameter / 2));
+							using (Pen pen = new Pen(Color.FromArgb(255 - (int)(255.0 * hnet.Weight(j, k)), (int)(255.0 * hnet.Weight(j, k)), 0))) {
+								g.DrawLine(pen, (float)(circleSize * Math.Sin(k * beta) + cx + diameter / 2), (float)(circleSize * Math.Cos(k * beta) + cy + diameter / 2), (float)(circleSize * Math.Sin(j * beta) + cx + diameter / 2), (float)(circleSize * Math.Cos(j * beta) + cy + diameter / 2));
+							}
 						}
 					}
 				}
@@ -1337,9 +1341,13 @@ namespace Hopfield3 {
 		//tc_SizeChanged
 		private void tc_SizeChanged(object sender, System.EventArgs e) {
 			// Read new graphics objects
+			if (gNet != null) {
+				gNet.Dispose();
+				gSet.Dispose();
+			}
 			gNet = tpNet.CreateGraphics();
 			// Graphics from CreateGraphics matches the page size at creation time, so both objects
-			// are recreated on every resize.
+			// are disposed and recreated on every resize.
 			gSet = tpSet.CreateGraphics();
 		}
 

@@ -324,8 +324,9 @@ namespace Hopfield3
 
 		public bool Load(string filename)
 		{
+			XmlTextReader reader = null;
 			try {
-				XmlTextReader reader = new XmlTextReader(filename);
+				reader = new XmlTextReader(filename);
 				// No resolver, so external entities in the file are not fetched.
 				reader.XmlResolver = null;
 				int dimensionX = 0;
@@ -370,6 +371,9 @@ namespace Hopfield3
 				return true;
 			}
 			catch {
+				// A file that fails to parse is closed too, so it can be saved over.
+				if(reader != null)
+					reader.Close();
 				return false;
 			}
 		}

@@ -142,13 +142,15 @@ public class FormTests
 			Call(frm, "mnuAdd_Click", null, null);
 		Timer stop = new Timer();
 		stop.Interval = 100;
-		stop.Tick += (s, e) => { stop.Stop(); Call(frm, "mnuStop_Click", null, null); };
+		bool simulateEnabled = true;
+		stop.Tick += (s, e) => { stop.Stop(); simulateEnabled = Get<MenuItem>(frm, "mnuSimulate").Enabled; Call(frm, "mnuStop_Click", null, null); };
 		stop.Start();
 
 		DateTime start = DateTime.Now;
 		Call(frm, "mnuLearn_Click", null, null);
 		Assert.InRange((DateTime.Now - start).TotalSeconds, 0, 2);
 		Assert.False(Get<bool>(frm, "action"));
+		Assert.False(simulateEnabled);
 		frm.Close();
 	}
 

@@ -90,6 +90,8 @@ public class HNetTests
 
 		File.WriteAllText(file, "<Network><Setup><DimensionX>3");
 		Assert.False(new HNet().Load(file));
+		// The broken file is closed again, so it can be saved over
+		net.Save(file);
 		File.Delete(file);
 	}
 }
