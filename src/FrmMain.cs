@@ -77,7 +77,7 @@ namespace Hopfield3 {
 		public const int maxStates = 8;
 
 		// Graphics stuff
-		private System.Drawing.SolidBrush[] brush = new SolidBrush[8];
+		private System.Drawing.SolidBrush[] brush = new SolidBrush[maxStates];
 		private System.Drawing.SolidBrush brushSel;
 
 		private System.Drawing.SolidBrush brushSel0;			// Animation fields
@@ -131,7 +131,7 @@ namespace Hopfield3 {
 
 			if (hnet == null) {
 				// Black placeholders so painting has valid brushes before any network exists.
-				for (i = 0; i < 8; i++) {
+				for (i = 0; i < maxStates; i++) {
 					brush[i] = new SolidBrush(Color.FromArgb(0, 0, 0));
 				}
 				return;
@@ -799,7 +799,7 @@ namespace Hopfield3 {
 			gridSize = Math.Min((widthHalf - 2*gridSpace) / hnet.DimensionX, (height - 2*gridSpace) / hnet.DimensionY);
 			
 			// Right edge of the grid area; the circle view takes the rest of the page.
-			width = hnet.DimensionX * gridSize + 16;
+			width = hnet.DimensionX * gridSize + gridSpace*2;
 			circleSize = Math.Min(tpNet.Width - width, height) / 2 - (gridSpace * 2);
 			
 			double alpha = 0;
