@@ -541,7 +541,7 @@ namespace Hopfield3 {
 			// 
 			this.mnuAll.Index = 1;
 			this.mnuAll.Text = "All...";
-			this.mnuAll.Click += new System.EventHandler(this.mnuWhole_Click);
+			this.mnuAll.Click += new System.EventHandler(this.mnuAll_Click);
 			// 
 			// menuItem3
 			// 
@@ -1374,8 +1374,8 @@ namespace Hopfield3 {
 			AllRefresh();
 		}
 
-		//mnuWhole_Click
-		private void mnuWhole_Click(object sender, System.EventArgs e) {
+		//mnuAll_Click
+		private void mnuAll_Click(object sender, System.EventArgs e) {
 			// Backup status
 			string status = hnet.NeuronsToString();
 
