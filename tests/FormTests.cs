@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using Hopfield3;
 using Xunit;
 
-// The forms' jobs, driven through FrmMain's own handlers; they need a display (xvfb-run).
+// What the forms do, driven through FrmMain's own handlers; they need a display (xvfb-run).
 public class FormTests
 {
 	static object Call(object o, string method, params object[] args)
